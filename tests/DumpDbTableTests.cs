@@ -5,10 +5,16 @@ using Xunit;
 
 namespace Agilent.B1500.Library.DumpDbTable {
 	// All tests in one class: they redirect the process's console in turn.
-	public class DumpDbTableTests {
+	public class DumpDbTableTests : IDisposable {
 		private const string a = "0123456789abcdef0123456789abcdef", b = "fedcba9876543210fedcba9876543210";
 		private const string c = "00000000000000000000000000000001", d = "ffffffffffffffffffffffffffffff00";
 		private static readonly string nl = Environment.NewLine;
+		// Each test's own folder, with nothing in it but the folders that Folder makes.
+		private readonly string root = Directory.CreateTempSubdirectory().FullName;
+		
+		public void Dispose() {
+			Directory.Delete(root, true);
+		}
 		
 		// Runs the program's Main as a user would, with its exit code, stdout and stderr.
 		private static (int, string, string) Run(params string[] args) {
@@ -20,8 +26,8 @@ namespace Agilent.B1500.Library.DumpDbTable {
 		}
 		
 		// A new folder holding one table file written by write.
-		private static string Folder(string name, Action<BinaryWriter> write) {
-			string dir = Directory.CreateTempSubdirectory().FullName;
+		private string Folder(string name, Action<BinaryWriter> write) {
+			string dir = Directory.CreateDirectory(Path.Combine(root, name)).FullName;
 			using (BinaryWriter w = new BinaryWriter(File.Create(Path.Combine(dir, name)))) {
 				write(w);
 			}
@@ -48,14 +54,13 @@ namespace Agilent.B1500.Library.DumpDbTable {
 		
 		[Fact]
 		public void MistakesExitOneWithMessageOnStderr() {
-			string empty = Directory.CreateTempSubdirectory().FullName;
-			string missing = Path.Combine(empty, "missing");
+			string missing = Path.Combine(root, "missing");
 			Fails("USAGE:");
 			Fails("PROFILE_PATH must be specified.", "--mod");
 			Fails("Directory " + missing + " does not exist. Exit.", "--mod", missing);
-			Fails("Unknown option: --x", "--x", empty);
-			Fails("mod.tbl does not exist in the directory " + empty + ". Exit.", "--mod", empty);
-			Fails("dep.tbl does not exist in the directory " + empty + ". Exit.", "--dep", empty);
+			Fails("Unknown option: --x", "--x", root);
+			Fails("mod.tbl does not exist in the directory " + root + ". Exit.", "--mod", root);
+			Fails("dep.tbl does not exist in the directory " + root + ". Exit.", "--dep", root);
 			// Cut inside the first record: mod.tbl in ModuleProperties, dep.tbl in LEAF.
 			Fails("Exception", "--mod", Folder("mod.tbl", w => w.Write(new byte[34])));
 			Fails("Exception", "--dep", Folder("dep.tbl", w => w.Write(new byte[20])));
