@@ -143,7 +143,7 @@ NODE:LEAF
 			if (option == "--mod") {
 				return DumpModuleTable(profile, Console.Out);
 			}
-			else if (args[0] == "--dep") {
+			else if (option == "--dep") {
 				return DumpDependencyTable(profile, Console.Out);
 			}
 			else {
